@@ -599,4 +599,9 @@ public sealed partial class Global
     //  Global Array:  __tmpArray__94
     //
     private static Primitive __tmparray__94;
+
+    //
+    //  Global Variable:  TokenIndex
+    //
+    private static Primitive _p_tokenindex;
 }
