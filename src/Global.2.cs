@@ -119,7 +119,7 @@ public sealed partial class Global {
 	}
 	/// <summary>
 	/// Rewrites LblFormat from the editor's text when it has changed since the last colouring, each
-	/// word of BasicWords in _KeywordsColor and the rest in black.
+	/// word of BasicWords in _KeywordsColor.
 	/// </summary>
 	public static void ManageCodeColoring() {
 		if (Primitive.ConvertToBoolean(Primitive.op_Or(_p__stillcoloring, _p__coloringrequested == "False"))) {
@@ -127,26 +127,23 @@ public sealed partial class Global {
 		}
 		_p__stillcoloring = "True";
 		_p__coloringrequested = "False";
-		Label.SetText(_p_lblformat, "");
-		Primitive lines = TextEx.Split(Text.Replace(TextBox.GetText(_p_editortextbox), Chars.CrLf, Chars.Lf), Chars.Lf, "False", "False");
+		Primitive text = Text.Replace(TextBox.GetText(_p_editortextbox), Chars.CrLf, Chars.Lf);
+		Label.SetText(_p_lblformat, text);
+		Primitive lines = TextEx.Split(text, Chars.Lf, "False", "False");
+		// The label's index of the character before the current line.
+		Primitive offset = 0d;
 		Primitive lineNum = 1d;
 		while (Primitive.ConvertToBoolean(lineNum <= ArrayEx.GetCount(lines))) {
-			Primitive line = Primitive.GetArrayValue(lines, lineNum);
 			// Comments and strings stay whole tokens, so the words inside them are not coloured.
-			Tokenize(line, lineNum, _p__commentsymbol, "False");
-			Primitive start = 1d;
+			Tokenize(Primitive.GetArrayValue(lines, lineNum), lineNum, _p__commentsymbol, "False");
 			Primitive i = 1d;
 			while (Primitive.ConvertToBoolean(i <= ArrayEx.GetCount(_p_tokens))) {
-				Primitive word = TokenText(i);
-				if (Primitive.ConvertToBoolean(ArrayEx.ContainsValue(_p_basicwords, word))) {
-					Primitive index = Primitive.GetArrayValue(Primitive.GetArrayValue(_p_tokens, i), 2d);
-					Label.AppendWithColor(_p_lblformat, Text.GetSubText(line, start, index-start), Colors.Black);
-					Label.AppendWithColor(_p_lblformat, word, _p__keywordscolor);
-					start = index+TextEx.GetLength(word);
+				if (Primitive.ConvertToBoolean(ArrayEx.ContainsValue(_p_basicwords, TokenText(i)))) {
+					Label.SetTextColor(_p_lblformat, offset+Primitive.GetArrayValue(Primitive.GetArrayValue(_p_tokens, i), 2d), TextEx.GetLength(TokenText(i)), _p__keywordscolor);
 				}
 				i = i+1d;
 			}
-			Label.AppendWithColor(_p_lblformat, Primitive.op_Concatenate(TextEx.SubTextToEnd(line, start), Chars.Lf), Colors.Black);
+			offset = offset+TextEx.GetLength(Primitive.GetArrayValue(lines, lineNum))+1d;
 			lineNum = lineNum+1d;
 		}
 		_p__stillcoloring = "False";

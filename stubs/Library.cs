@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 
 namespace Microsoft.SmallVisualBasic.Library {
 	public delegate void SmallVisualBasicCallback();
@@ -12,12 +13,9 @@ namespace Microsoft.SmallVisualBasic.Library {
 		string text = "";
 		internal Dictionary<string, Primitive> Items;
 
-		public Primitive(string text) { this.text = text ?? ""; }
-		public Primitive(double number) { text = number.ToString(CultureInfo.InvariantCulture); }
-		public Primitive(bool value) { text = value ? "True" : "False"; }
-		public static implicit operator Primitive(string text) { return new Primitive(text); }
-		public static implicit operator Primitive(double number) { return new Primitive(number); }
-		public static implicit operator Primitive(bool value) { return new Primitive(value); }
+		public static implicit operator Primitive(string text) { return new Primitive { text = text ?? "" }; }
+		public static implicit operator Primitive(double number) { return number.ToString(CultureInfo.InvariantCulture); }
+		public static implicit operator Primitive(bool value) { return value ? "True" : "False"; }
 
 		public override string ToString() {
 			return text;
@@ -37,7 +35,7 @@ namespace Microsoft.SmallVisualBasic.Library {
 			return string.Compare(Text(a), Text(b), StringComparison.OrdinalIgnoreCase);
 		}
 		static Primitive Value(Primitive p) {
-			return (object)p == null ? new Primitive("") : p;
+			return (object)p == null ? "" : p;
 		}
 		public static Primitive operator ==(Primitive a, Primitive b) { return Compare(a, b) == 0; }
 		public static Primitive operator !=(Primitive a, Primitive b) { return Compare(a, b) != 0; }
@@ -52,12 +50,6 @@ namespace Microsoft.SmallVisualBasic.Library {
 		public static Primitive operator -(Primitive a, Primitive b) { return Value(a).Number - Value(b).Number; }
 		public static Primitive operator *(Primitive a, Primitive b) { return Value(a).Number * Value(b).Number; }
 		public static Primitive operator /(Primitive a, Primitive b) { return Value(a).Number / Value(b).Number; }
-		public override bool Equals(object obj) {
-			return obj is Primitive && ConvertToBoolean(this == (Primitive)obj);
-		}
-		public override int GetHashCode() {
-			return text.ToLowerInvariant().GetHashCode();
-		}
 
 		public static bool ConvertToBoolean(Primitive p) {
 			return string.Equals(Text(p), "True", StringComparison.OrdinalIgnoreCase);
@@ -85,7 +77,7 @@ namespace Microsoft.SmallVisualBasic.Library {
 	public static class Array {
 		/// <summary>A new array each time, since arrays change in place.</summary>
 		public static Primitive EmptyArray {
-			get { return new Primitive("") { Items = new Dictionary<string, Primitive>(StringComparer.OrdinalIgnoreCase) }; }
+			get { return new Primitive { Items = new Dictionary<string, Primitive>(StringComparer.OrdinalIgnoreCase) }; }
 		}
 		public static void AddNextItem(Primitive array, Primitive value) {
 			array.Items[(array.Items.Count + 1).ToString()] = value;
@@ -182,14 +174,10 @@ namespace Microsoft.SmallVisualBasic.Library {
 		}
 		static ConsoleColor Nearest(Primitive color) {
 			System.Drawing.Color c = WinForms.Colors.ToColor(color);
-			ConsoleColor best = ConsoleColor.Black;
-			int bestDistance = int.MaxValue;
-			foreach (ConsoleColor cc in Enum.GetValues(typeof(ConsoleColor))) {
+			return Enum.GetValues(typeof(ConsoleColor)).Cast<ConsoleColor>().OrderBy(cc => {
 				System.Drawing.Color k = System.Drawing.Color.FromName(cc.ToString());
-				int d = (k.R - c.R) * (k.R - c.R) + (k.G - c.G) * (k.G - c.G) + (k.B - c.B) * (k.B - c.B);
-				if (d < bestDistance) { best = cc; bestDistance = d; }
-			}
-			return best;
+				return (k.R - c.R) * (k.R - c.R) + (k.G - c.G) * (k.G - c.G) + (k.B - c.B) * (k.B - c.B);
+			}).First();
 		}
 		/// <summary>Waits for Enter; returns at once when input has ended.</summary>
 		public static void PauseWithoutMessage() { Console.ReadLine(); }

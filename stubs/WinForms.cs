@@ -38,12 +38,17 @@ namespace Microsoft.SmallVisualBasic.WinForms {
 
 	/// <summary>A label shown in a RichTextBox, so that its text can have more than one colour.</summary>
 	public static class Label {
-		public static void SetText(Primitive label, Primitive text) { Control.Get<winForms.RichTextBox>(label).Text = text.ToString(); }
-		public static void AppendWithColor(Primitive label, Primitive text, Primitive color) {
+		/// <summary>Sets the text in the box's own colour.</summary>
+		public static void SetText(Primitive label, Primitive text) {
 			winForms.RichTextBox box = Control.Get<winForms.RichTextBox>(label);
-			int start = box.TextLength;
-			box.AppendText(text.ToString());
-			box.Select(start, box.TextLength - start);
+			box.Text = text.ToString();
+			box.SelectAll();
+			box.SelectionColor = box.ForeColor;
+		}
+		/// <summary>Colours the length characters from the 1-based start.</summary>
+		public static void SetTextColor(Primitive label, Primitive start, Primitive length, Primitive color) {
+			winForms.RichTextBox box = Control.Get<winForms.RichTextBox>(label);
+			box.Select((int)start.Number - 1, (int)length.Number);
 			box.SelectionColor = Colors.ToColor(color);
 		}
 	}
@@ -79,7 +84,7 @@ namespace Microsoft.SmallVisualBasic.WinForms {
 
 	/// <summary>Colours are texts "#AARRGGBB".</summary>
 	public static class Colors {
-		public static readonly Primitive Red = "#FFFF0000", Yellow = "#FFFFFF00", Blue = "#FF0000FF", Black = "#FF000000";
+		public static readonly Primitive Red = "#FFFF0000", Yellow = "#FFFFFF00", Blue = "#FF0000FF";
 
 		internal static drawing.Color ToColor(Primitive color) {
 			return drawing.Color.FromArgb(Convert.ToInt32(color.ToString().Substring(1), 16));

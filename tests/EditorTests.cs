@@ -54,7 +54,7 @@ public class EditorTests {
 			System.Threading.Thread.Sleep(20);
 		}
 		RichTextBox label = (RichTextBox)form.Controls["LblFormat"];
-		Assert.Equal("x = 1\nwrite line \"If\" + x ' Else\n", label.Text);
+		Assert.Equal(form.Controls["TxtEditor"].Text, label.Text);
 		Assert.Equal(new[] { false, true, true, false, false }, Array.ConvertAll(new[] { "x", "write", "line", "If", "Else" }, word => {
 			label.Select(label.Text.LastIndexOf(word), word.Length);
 			return label.SelectionColor.ToArgb() == Color.Blue.ToArgb();
