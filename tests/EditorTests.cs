@@ -31,6 +31,24 @@ public class EditorTests {
 	}
 
 	[Theory]
+	[InlineData("For i = 1 To 10 Step 4\n  n = 0\n  While n < i\n    n = n + 2\n    If n = 6 And i = 5\n      ExitLoop\n    EndIf\n  Wend\n  If n > 6\n    Write Line i + \": big \" + n\n  ElseIf n = 6\n    Write Line i + \": six\"\n  Else\n    Write Line i + \": \" + n\n  EndIf\nNext i\nFor k = 3 To 1 Step 0 - 1\n  Write k\nNext k", "1: 2\n5: six\n9: big 10\n321")]
+	[InlineData("If 1 > 2\nIf 1 = 1\nWrite 1\nEndIf\nElseIf 2 = 2\nIf 2 = 3\nWrite 2\nElse\nWrite 3\nEndIf\nEndIf", "3")]
+	[InlineData("n = 0\nWhile n < 2\nn = n + 1\nFor i = 1 To 5\nExitLoop\nNext i\nWrite n + i\nWend", "23")]
+	[InlineData("For i = 3 To 1\nWrite i\nNext i\nWrite \"done\"", "done")]
+	public void RunsBlocks(string program, string output) {
+		Assert.Equal(output + "\nThe program has ended. Press Enter to close.", Run(program));
+	}
+
+	[Fact]
+	public void ReadsWaitsAndSounds() {
+		StringWriter error = new StringWriter();
+		Console.SetError(error);
+		string output = Run("Write \"Name? \"\nname = Read Text\nWrite \"Age? \"\nage = Read Number\nWrite Line name + \" will be \" + (age + 1)\nr = Random\nWrite Line r > 0 And r < 101\nWait 300\nSound Chime", "Mona\n7\n");
+		Assert.Equal("Name? Age? Mona will be 8\nTrue\n\nThe program has ended. Press Enter to close.", output);
+		Assert.Equal("Chime", error.ToString().Trim());
+	}
+
+	[Theory]
 	[InlineData("Write Line total", "Error at token 3 of line 1: total is not recognized.")]
 	[InlineData("x = 1\nPrint x", "Error at token 1 of line 2: Print is not a known command.")]
 	[InlineData("Write", "Error at token 1 of line 1: Write has nothing to write.")]
@@ -41,6 +59,18 @@ public class EditorTests {
 	[InlineData("12 = 5", "Error at token 1 of line 1: 12 can't be a name: a name can't start with a digit.")]
 	[InlineData("_ = 5", "Error at token 1 of line 1: _ alone can't be a name.")]
 	[InlineData("a.b = 5", "Error at token 1 of line 1: . can't be used in a name.")]
+	[InlineData("For k = 1 To 2\nNext j", "Error at token 2 of line 2: j is not the counter of this loop, which is k")]
+	[InlineData("While 1 = 1", "Error at token 1 of line 1: Wend was not found for this block.")]
+	[InlineData("If 1 = 1\nElse", "Error at token 1 of line 1: EndIf was not found for this block.")]
+	[InlineData("Wend", "Error at token 1 of line 1: Wend has no open While.")]
+	[InlineData("Next", "Error at token 1 of line 1: Next has no open For.")]
+	[InlineData("ExitLoop", "Error at token 1 of line 1: ExitLoop is not inside a loop.")]
+	[InlineData("For i", "Error at token 1 of line 1: For is not complete.")]
+	[InlineData("For i 1 To 3", "Error at token 3 of line 1: = is expected here.")]
+	[InlineData("For i = 1 Step 2", "Error at token 5 of line 1: To is expected here.")]
+	[InlineData("For i = 1 To 3 Step", "Error at token 7 of line 1: Step has no value after it.")]
+	[InlineData("Wait \"soon\"", "Error at token 2 of line 1: \"soon\" is not a valid duration in milliseconds.")]
+	[InlineData("Sound Gong", "Error at token 1 of line 1: Sound needs Beep, Bell, Ding, Click or Chime after it.")]
 	public void ReportsTheFirstErrorAndStops(string program, string message) {
 		string output = Run(program + "\nWrite \"after\"");
 		Assert.Equal("\n" + message, output);
