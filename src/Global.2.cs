@@ -134,16 +134,18 @@ public sealed partial class Global {
 		Primitive offset = 0d;
 		Primitive lineNum = 1d;
 		while (Primitive.ConvertToBoolean(lineNum <= ArrayEx.GetCount(lines))) {
+			Primitive line = Primitive.GetArrayValue(lines, lineNum);
 			// Comments and strings stay whole tokens, so the words inside them are not coloured.
-			Tokenize(Primitive.GetArrayValue(lines, lineNum), lineNum, _p__commentsymbol, "False");
+			Tokenize(line, lineNum, _p__commentsymbol, "False");
 			Primitive i = 1d;
 			while (Primitive.ConvertToBoolean(i <= ArrayEx.GetCount(_p_tokens))) {
-				if (Primitive.ConvertToBoolean(ArrayEx.ContainsValue(_p_basicwords, TokenText(i)))) {
-					Label.SetTextColor(_p_lblformat, offset+Primitive.GetArrayValue(Primitive.GetArrayValue(_p_tokens, i), 2d), TextEx.GetLength(TokenText(i)), _p__keywordscolor);
+				Primitive word = TokenText(i);
+				if (Primitive.ConvertToBoolean(ArrayEx.ContainsValue(_p_basicwords, word))) {
+					Label.SetTextColor(_p_lblformat, offset+Primitive.GetArrayValue(Primitive.GetArrayValue(_p_tokens, i), 2d), TextEx.GetLength(word), _p__keywordscolor);
 				}
 				i = i+1d;
 			}
-			offset = offset+TextEx.GetLength(Primitive.GetArrayValue(lines, lineNum))+1d;
+			offset = offset+TextEx.GetLength(line)+1d;
 			lineNum = lineNum+1d;
 		}
 		_p__stillcoloring = "False";
