@@ -155,28 +155,22 @@ public sealed partial class Global {
 	/// index 1. Tokens is cleared first, so it holds only this line's tokens.
 	/// </summary>
 	public static void Tokenize(Primitive line, Primitive lineNum, Primitive commmentSymbol, Primitive ignoreComments) {
-		Primitive line_cpy = line;
-		Primitive lineNum_cpy = lineNum;
-		Primitive commmentSymbol_cpy = commmentSymbol;
-		Primitive ignoreComments_cpy = ignoreComments;
 		_p_tokens = Array.EmptyArray;
 		Primitive iToken = 1d;
 		Primitive lastToken = "";
 		Primitive lastIndex = 0d;
 		Primitive LookingForEndOfStr = "False";
-		Primitive l = TextEx.GetLength(line_cpy);
-		l = Text.ToNumber(l);
+		Primitive l = TextEx.GetLength(line);
 		Primitive index = 1d;
-		index = Text.ToNumber(1d);
 		while (Primitive.ConvertToBoolean(index <= l)) {
-			Primitive c = Primitive.GetArrayValue(line_cpy, index);
+			Primitive c = Primitive.GetArrayValue(line, index);
 			// CR and LF are skipped without ending the pending token.
 			if (Primitive.ConvertToBoolean(Primitive.op_Or(c == Chars.Cr, c == Chars.Lf))) {
 			} else if (Primitive.ConvertToBoolean(c == ("\""))) {
 				if (Primitive.ConvertToBoolean(LookingForEndOfStr == ("False"))) {
 					if (Primitive.ConvertToBoolean(lastToken != (""))) {
 						Primitive newToken = "";
-						newToken = Primitive.SetArrayValue(lineNum_cpy, newToken, 1d);
+						newToken = Primitive.SetArrayValue(lineNum, newToken, 1d);
 						Array.AddNextItem(newToken, lastIndex);
 						Array.AddNextItem(newToken, lastToken);
 						_p_tokens = Primitive.SetArrayValue(newToken, _p_tokens, iToken);
@@ -189,7 +183,7 @@ public sealed partial class Global {
 					// The closing quote is kept, so the token text includes both quotes.
 					lastToken = Primitive.op_Concatenate(lastToken, c);
 					Primitive newToken = "";
-					newToken = Primitive.SetArrayValue(lineNum_cpy, newToken, 1d);
+					newToken = Primitive.SetArrayValue(lineNum, newToken, 1d);
 					Array.AddNextItem(newToken, lastIndex);
 					Array.AddNextItem(newToken, lastToken);
 					_p_tokens = Primitive.SetArrayValue(newToken, _p_tokens, iToken);
@@ -199,16 +193,16 @@ public sealed partial class Global {
 				}
 			} else if (Primitive.ConvertToBoolean(LookingForEndOfStr)) {
 				lastToken = Primitive.op_Concatenate(lastToken, c);
-			} else if (Primitive.ConvertToBoolean(c == commmentSymbol_cpy)) {
+			} else if (Primitive.ConvertToBoolean(c == commmentSymbol)) {
 				if (Primitive.ConvertToBoolean(lastToken != (""))) {
 					Primitive newToken = "";
-					newToken = Primitive.SetArrayValue(lineNum_cpy, newToken, 1d);
+					newToken = Primitive.SetArrayValue(lineNum, newToken, 1d);
 					Array.AddNextItem(newToken, lastIndex);
 					Array.AddNextItem(newToken, lastToken);
 					_p_tokens = Primitive.SetArrayValue(newToken, _p_tokens, iToken);
 					iToken = iToken+1d;
 				}
-				if (Primitive.ConvertToBoolean(ignoreComments_cpy)) {
+				if (Primitive.ConvertToBoolean(ignoreComments)) {
 					// Flushing the pending word first means the text before the comment is still
 					// tokenized when comments are dropped.
 					return;
@@ -217,27 +211,25 @@ public sealed partial class Global {
 				// comment token starts just after the last non-space character. For "x = 1  'c",
 				// index moves from 8 to 6 and the token is "  'c". When only spaces come before
 				// the symbol, index stays on the symbol.
-				Primitive last = Text.ToNumber(1d);
-				Primitive j = Text.ToNumber(-1d);
-				Primitive i = Text.ToNumber(index-1d);
-				while (Primitive.ConvertToBoolean(j < 0d) ? Primitive.ConvertToBoolean(i >= last) : Primitive.ConvertToBoolean(i <= last)) {
-					if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(line_cpy, i) != (" "))) {
+				Primitive i = index-1d;
+				while (Primitive.ConvertToBoolean(i >= 1d)) {
+					if (Primitive.ConvertToBoolean(Primitive.GetArrayValue(line, i) != (" "))) {
 						index = i+1d;
 						break;
 					}
-					i = i+j;
+					i = i-1d;
 				}
 				Primitive commentToken = "";
-				commentToken = Primitive.SetArrayValue(lineNum_cpy, commentToken, 1d);
+				commentToken = Primitive.SetArrayValue(lineNum, commentToken, 1d);
 				Array.AddNextItem(commentToken, index);
-				Array.AddNextItem(commentToken, TextEx.SubTextToEnd(line_cpy, index));
+				Array.AddNextItem(commentToken, TextEx.SubTextToEnd(line, index));
 				_p_tokens = Primitive.SetArrayValue(commentToken, _p_tokens, iToken);
 				return;
 			} else if (Primitive.ConvertToBoolean(c == (" "))) {
 				// lastIndex is left as is here because the next token sets it when it starts.
 				if (Primitive.ConvertToBoolean(lastToken != (""))) {
 					Primitive newToken = "";
-					newToken = Primitive.SetArrayValue(lineNum_cpy, newToken, 1d);
+					newToken = Primitive.SetArrayValue(lineNum, newToken, 1d);
 					Array.AddNextItem(newToken, lastIndex);
 					Array.AddNextItem(newToken, lastToken);
 					_p_tokens = Primitive.SetArrayValue(newToken, _p_tokens, iToken);
@@ -250,7 +242,7 @@ public sealed partial class Global {
 				if (Primitive.ConvertToBoolean(ArrayEx.ContainsValue(_p_opertors, c))) {
 					if (Primitive.ConvertToBoolean(lastToken != (""))) {
 						Primitive newToken = "";
-						newToken = Primitive.SetArrayValue(lineNum_cpy, newToken, 1d);
+						newToken = Primitive.SetArrayValue(lineNum, newToken, 1d);
 						Array.AddNextItem(newToken, lastIndex);
 						Array.AddNextItem(newToken, lastToken);
 						_p_tokens = Primitive.SetArrayValue(newToken, _p_tokens, iToken);
@@ -258,7 +250,7 @@ public sealed partial class Global {
 						lastToken = "";
 					}
 					Primitive operatorToken = "";
-					operatorToken = Primitive.SetArrayValue(lineNum_cpy, operatorToken, 1d);
+					operatorToken = Primitive.SetArrayValue(lineNum, operatorToken, 1d);
 					Array.AddNextItem(operatorToken, index);
 					Array.AddNextItem(operatorToken, c);
 					_p_tokens = Primitive.SetArrayValue(operatorToken, _p_tokens, iToken);
@@ -268,7 +260,7 @@ public sealed partial class Global {
 					lastToken = c;
 				} else if (Primitive.ConvertToBoolean(Primitive.op_And(Primitive.op_Or(c == ("."), Chars.IsDigit(c)) == ("False"), TextEx.GetIsNumeric(lastToken)))) {
 					Primitive newToken = "";
-					newToken = Primitive.SetArrayValue(lineNum_cpy, newToken, 1d);
+					newToken = Primitive.SetArrayValue(lineNum, newToken, 1d);
 					Array.AddNextItem(newToken, lastIndex);
 					Array.AddNextItem(newToken, lastToken);
 					_p_tokens = Primitive.SetArrayValue(newToken, _p_tokens, iToken);
@@ -285,13 +277,13 @@ public sealed partial class Global {
 		// end with a quote.
 		if (Primitive.ConvertToBoolean(LookingForEndOfStr)) {
 			Primitive newToken = "";
-			newToken = Primitive.SetArrayValue(lineNum_cpy, newToken, 1d);
+			newToken = Primitive.SetArrayValue(lineNum, newToken, 1d);
 			Array.AddNextItem(newToken, lastIndex);
 			Array.AddNextItem(newToken, Primitive.op_Concatenate(lastToken, "\""));
 			_p_tokens = Primitive.SetArrayValue(newToken, _p_tokens, iToken);
 		} else if (Primitive.ConvertToBoolean(lastToken != (""))) {
 			Primitive newToken = "";
-			newToken = Primitive.SetArrayValue(lineNum_cpy, newToken, 1d);
+			newToken = Primitive.SetArrayValue(lineNum, newToken, 1d);
 			Array.AddNextItem(newToken, lastIndex);
 			Array.AddNextItem(newToken, lastToken);
 			_p_tokens = Primitive.SetArrayValue(newToken, _p_tokens, iToken);
@@ -715,12 +707,10 @@ public sealed partial class Global {
 		Terminate(_p__proend, "False");
 	}
 	public static void Terminate(Primitive msg, Primitive isError) {
-		Primitive msg_cpy = msg;
-		Primitive isError_cpy = isError;
-		if (Primitive.ConvertToBoolean(isError_cpy)) {
-			TextWindow.AppendFormatted(Primitive.op_Concatenate(Chars.Lf, msg_cpy), "", 20d, "True", "False", "False", Colors.Red, Colors.Yellow);
+		if (Primitive.ConvertToBoolean(isError)) {
+			TextWindow.AppendFormatted(Primitive.op_Concatenate(Chars.Lf, msg), "", 20d, "True", "False", "False", Colors.Red, Colors.Yellow);
 		} else {
-			TextWindow.Write(Primitive.op_Concatenate(Chars.Lf, msg_cpy));
+			TextWindow.Write(Primitive.op_Concatenate(Chars.Lf, msg));
 		}
 		// The console stays open until the user responds, then it closes.
 		TextWindow.PauseWithoutMessage();
