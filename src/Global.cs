@@ -1,7 +1,4 @@
-using System;
 using Microsoft.SmallVisualBasic.Library;
-using winForms = System.Windows.Forms;
-using drawing = System.Drawing;
 
 public sealed partial class Global
 {
@@ -574,31 +571,6 @@ public sealed partial class Global
     //  Global Array:  ConvertToEnSahla
     //
     private static Primitive _p_converttoensahla;
-
-    //
-    //  Global Array:  __tmpArray__89
-    //
-    private static Primitive __tmparray__89;
-
-    //
-    //  Global Array:  __tmpArray__91
-    //
-    private static Primitive __tmparray__91;
-
-    //
-    //  Global Array:  __tmpArray__92
-    //
-    private static Primitive __tmparray__92;
-
-    //
-    //  Global Array:  __tmpArray__93
-    //
-    private static Primitive __tmparray__93;
-
-    //
-    //  Global Array:  __tmpArray__94
-    //
-    private static Primitive __tmparray__94;
 
     //
     //  Global Variable:  TokenIndex
