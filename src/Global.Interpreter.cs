@@ -3,33 +3,33 @@ using Microsoft.SmallVisualBasic.Library;
 using Microsoft.SmallVisualBasic.WinForms;
 
 public sealed partial class Global {
-	[Microsoft.SmallVisualBasic.WinForms.ReturnValueTypeAttribute(VariableType.Array)]
+	[ReturnValueType(VariableType.Array)]
 	public static Primitive OrgTokes { get { return _p_orgtokes; } set { _p_orgtokes = value; } }
-	[Microsoft.SmallVisualBasic.WinForms.ReturnValueTypeAttribute(VariableType.Array)]
+	[ReturnValueType(VariableType.Array)]
 	public static Primitive DestTokes { get { return _p_desttokes; } set { _p_desttokes = value; } }
-	[Microsoft.SmallVisualBasic.WinForms.ReturnValueTypeAttribute(VariableType.Array)]
+	[ReturnValueType(VariableType.Array)]
 	public static Primitive Statements { get { return _p_statements; } set { _p_statements = value; } }
-	[Microsoft.SmallVisualBasic.WinForms.ReturnValueTypeAttribute(VariableType.Double)]
+	[ReturnValueType(VariableType.Double)]
 	public static Primitive LineIndex { get { return _p_lineindex; } set { _p_lineindex = value; } }
-	[Microsoft.SmallVisualBasic.WinForms.ReturnValueTypeAttribute(VariableType.Array)]
+	[ReturnValueType(VariableType.Array)]
 	public static Primitive Tokens { get { return _p_tokens; } set { _p_tokens = value; } }
-	[Microsoft.SmallVisualBasic.WinForms.ReturnValueTypeAttribute(VariableType.Array)]
+	[ReturnValueType(VariableType.Array)]
 	public static Primitive Vars { get { return _p_vars; } set { _p_vars = value; } }
-	[Microsoft.SmallVisualBasic.WinForms.ReturnValueTypeAttribute(VariableType.Any)]
+	[ReturnValueType(VariableType.Any)]
 	public static Primitive WhileStack { get { return _p_whilestack; } set { _p_whilestack = value; } }
-	[Microsoft.SmallVisualBasic.WinForms.ReturnValueTypeAttribute(VariableType.Any)]
+	[ReturnValueType(VariableType.Any)]
 	public static Primitive ForStack { get { return _p_forstack; } set { _p_forstack = value; } }
-	[Microsoft.SmallVisualBasic.WinForms.ReturnValueTypeAttribute(VariableType.TextBox)]
+	[ReturnValueType(VariableType.TextBox)]
 	public static Primitive EditorTextBox { get { return _p_editortextbox; } set { _p_editortextbox = value; } }
-	[Microsoft.SmallVisualBasic.WinForms.ReturnValueTypeAttribute(VariableType.Label)]
+	[ReturnValueType(VariableType.Label)]
 	public static Primitive LblFormat { get { return _p_lblformat; } set { _p_lblformat = value; } }
-	[Microsoft.SmallVisualBasic.WinForms.ReturnValueTypeAttribute(VariableType.Label)]
+	[ReturnValueType(VariableType.Label)]
 	public static Primitive LblLine { get { return _p_lblline; } set { _p_lblline = value; } }
-	[Microsoft.SmallVisualBasic.WinForms.ReturnValueTypeAttribute(VariableType.Boolean)]
+	[ReturnValueType(VariableType.Boolean)]
 	public static Primitive Terminated { get { return _p_terminated; } set { _p_terminated = value; } }
-	[Microsoft.SmallVisualBasic.WinForms.ReturnValueTypeAttribute(VariableType.Double)]
+	[ReturnValueType(VariableType.Double)]
 	public static Primitive IndentLevel { get { return _p_indentlevel; } set { _p_indentlevel = value; } }
-	[Microsoft.SmallVisualBasic.WinForms.ReturnValueTypeAttribute(VariableType.Boolean)]
+	[ReturnValueType(VariableType.Boolean)]
 	public static Primitive ConvertToEnSahla { get { return _p_converttoensahla; } set { _p_converttoensahla = value; } }
 	static Global() {
 		_p__proend = "The program has ended. Press Enter to close.";
